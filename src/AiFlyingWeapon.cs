@@ -30,6 +30,6 @@ public class AiFlyingWeapon : MonoBehaviour
     }
     public void SetTarget(Transform target)
     {
-
+        currentWeapon.RaycastDestination = target;
     }
 }

@@ -69,6 +69,7 @@ public class BuildingEvent : MonoBehaviour {
         yield return new WaitForSeconds(3f);
         UIElements[1].SetActive(false);
         StartTheSpawns();
+        GameObject.Find("Armory").GetComponent<BuildArmory>().startBuilding = true;
     }
 
     void Update()

@@ -2,6 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Gives the pickup a small push along its local up axis when it appears; it requires a Rigidbody.
+/// Walking into it restores the player's health.
 /// </summary>
 public class HealthPickup : MonoBehaviour
 {
@@ -12,5 +13,15 @@ public class HealthPickup : MonoBehaviour
     void Start()
     {
         GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * 3f);
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.GetComponent<PlayerManager>() != null)
+        {
+            Health health = other.GetComponent<Health>();
+            health.currentHealth = health.maxHealth;
+            Destroy(gameObject);
+        }
     }
 }
