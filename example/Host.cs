@@ -209,7 +209,7 @@ public static class Host
         door.door1 = Add<FractureGeometry>("DoorLeft", door.gameObject).gameObject;
         door.door2 = Add<FractureGeometry>("DoorRight", door.gameObject).gameObject;
         door.maxTime = 3f;
-        door.DoorHealthMax = 100f;
+        door.DoorHealthMax = 300f;
         door.impactParticle = Engine.Prefab(Obj("ImpactEffect"));
         var doorBar = Obj("DoorHealth", hud);
         door.UIElements = new[] { Obj("DoorIntro", hud, false), Obj("DoorShootTargets", hud, false), doorBar, Obj("DoorDestroyed", hud, false) };
