@@ -18,9 +18,14 @@ public class ActiveWeapon : MonoBehaviour
         }
         weapon.RaycastDestination = crossHairTarget;
         weapon.damage = damage * (100 + GetComponent<PlayerManager>().damageBoostAmount) / 100f;
-        if (Input.GetButton("Fire1") != weapon.isFiring)
+        bool fireHeld = Input.GetButton("Fire1");
+        if (fireHeld && !weapon.isFiring)
         {
-            if (weapon.isFiring) weapon.StopFiring(); else weapon.StartFiring();
+            weapon.StartFiring();
+        }
+        else if (!fireHeld && weapon.isFiring)
+        {
+            weapon.StopFiring();
         }
         if (weapon.isFiring)
         {

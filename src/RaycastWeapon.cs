@@ -64,11 +64,14 @@ public class RaycastWeapon : MonoBehaviour
                     hit.collider.SendMessageUpwards("TakeDamage", damage, SendMessageOptions.DontRequireReceiver);
                 }
             }
-            else if (bullet.time >= maxLifetime)
+            else
             {
-                bullets.Remove(bullet);
+                bullet.position += bullet.direction * distance;
+                if (bullet.time >= maxLifetime)
+                {
+                    bullets.Remove(bullet);
+                }
             }
-            bullet.position += bullet.direction * distance;
         }
     }
 
