@@ -78,10 +78,13 @@ public static class Host
     /// <summary>One frame; the crosshair follows the first hittable object of the aimed name.</summary>
     static void Step()
     {
-        var target = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
-            .FirstOrDefault(c => !c.isTrigger && (c.name == aimed || c.transform.parent != null && c.transform.parent.name == aimed));
-        var cross = GameObject.Find("CrossHairTarget");
-        if (target != null && cross != null) cross.transform.position = target.transform.position;
+        if (aimed != null)
+        {
+            var target = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
+                .FirstOrDefault(c => !c.isTrigger && (c.name == aimed || c.transform.parent != null && c.transform.parent.name == aimed));
+            var cross = GameObject.Find("CrossHairTarget");
+            if (target != null && cross != null) cross.transform.position = target.transform.position;
+        }
         Engine.Frame();
     }
 
