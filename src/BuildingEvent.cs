@@ -89,10 +89,10 @@ public class BuildingEvent : MonoBehaviour {
             spawnDelay = maxSpawnDelay;
         }
 
-        // Nothing here clears the condition, so this block runs again on every later frame until
-        // the scene loads.
-        if (currentHealth <= 0)
+        // Clearing BuildingActive first makes this block and the end of the game run only once.
+        if (currentHealth <= 0 && BuildingActive)
         {
+            BuildingActive = false;
             buildingExplode.Play();
             nukeParticle.SetActive(true);
             missionFailed.SetActive(true);
@@ -100,9 +100,10 @@ public class BuildingEvent : MonoBehaviour {
             StartCoroutine(GameObject.Find("Player").GetComponent<PlayerManager>().EndTheGame());
         }
 
-        // Set from ScaffoldLerp once the scaffold has finished lowering.
-        if (EventEnded)
+        // Set from ScaffoldLerp once the scaffold has finished lowering, and on every frame after.
+        if (EventEnded && BuildingActive)
         {
+            BuildingActive = false;
             UIElements[2].SetActive(false);
             gameComplete.SetActive(true);
 

@@ -49,6 +49,8 @@ public class BuildingTests : Play
         Run("wait 2.1");
         Assert.True(Find("Scaffold").transform.position.y < top);
         Assert.True(Building.EventEnded && Find("GameComplete") != null);
+        Run("walk RiflePickup", "wait 0.1");
+        Assert.True(Player.UIElements[2].activeSelf, "the end of the game runs once, so a weapon taken during it stays shown");
         Assert.False(Building.DustCloud.isPlaying);
         Assert.True(Building.currentHealth > 0);
         Run("wait 3.1");
@@ -73,6 +75,8 @@ public class BuildingTests : Play
         Run("wait 0.1");
         Assert.True(Building.buildingExplode.isPlaying && Building.nukeParticle.activeSelf);
         Assert.True(Find("MissionFailed") != null && Find("BuildingHealthBar") == null);
+        Run("walk RiflePickup", "wait 0.1");
+        Assert.True(Player.UIElements[2].activeSelf, "the end of the game runs once, so a weapon taken during it stays shown");
         Run("wait 3.1");
         Assert.Equal(0, Engine.sceneIndex);
         Assert.Equal(1, Get<UIManager>("UIManager").GameState);
