@@ -17,9 +17,9 @@ public class AiIdleState : AiState
     public void Update(AiAgent agent)
     {
         Vector3 agentToPlayerVector = agent.playerTransform.position - agent.transform.position; //find direction to player
-        float sqDistance = agentToPlayerVector.magnitude;
+        float distance = agentToPlayerVector.magnitude;
         // Spotting needs the player within maxSightDistance units, measured in full 3D.
-        if(sqDistance > agent.config.maxSightDistance) //if not close enough to spot
+        if(distance > agent.config.maxSightDistance) //if not close enough to spot
         {
             return;
         }
