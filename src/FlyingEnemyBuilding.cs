@@ -145,12 +145,12 @@ public class FlyingEnemyBuilding : MonoBehaviour
     {
         if (GameObject.Find("TheDoor").GetComponent<DoorEvent>().DoorActive == true)
         {
-            GameObject.Find("TheDoor").GetComponent<DoorEvent>().spawnedEnemies = GameObject.Find("TheDoor").GetComponent<DoorEvent>().spawnedEnemies - 1;
+            GameObject.Find("TheDoor").GetComponent<DoorEvent>().spawnedEnemies -= 1;
         }
 
         if (GameObject.Find("BuildingContainer").GetComponent<BuildingEvent>().BuildingActive == true)
         {
-            GameObject.Find("BuildingContainer").GetComponent<BuildingEvent>().spawnedEnemies = GameObject.Find("BuildingContainer").GetComponent<BuildingEvent>().spawnedEnemies - 1;
+            GameObject.Find("BuildingContainer").GetComponent<BuildingEvent>().spawnedEnemies -= 1;
         }
 
         // With the agent disabled, Update returns early, so the enemy neither moves nor rearms.
