@@ -105,11 +105,11 @@ public class FlyingEnemy : MonoBehaviour //door event enemy that flies after the
         deathParticle.SetActive(true);
         GetComponentInChildren<Canvas>().enabled = false;
 
-        var randomIndex = Random.Range(0f, 1f);
+        var randomNumber = Random.Range(0f, 1f);
         var pickup = Instantiate(cogPickup, models[tempModel].transform);
         pickup.transform.parent = GameObject.Find("---PickUps----------------------").transform;
 
-        if (randomIndex > 0.6f)
+        if (randomNumber > 0.6f)
         {
             var pickup2 = Instantiate(healthpack, models[tempModel].transform);
             pickup2.transform.parent = GameObject.Find("---PickUps----------------------").transform;

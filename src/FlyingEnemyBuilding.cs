@@ -170,13 +170,13 @@ public class FlyingEnemyBuilding : MonoBehaviour
         GetComponentInChildren<Canvas>().enabled = false;
 
         // A value above 0.6 means roughly a 40% chance of a health pack. The cog always drops.
-        var randomIndex = Random.Range(0f, 1f);
+        var randomNumber = Random.Range(0f, 1f);
         // Pickups spawn at the model, then move under the pickups container, so hiding the model
         // and destroying the enemy leaves them in place.
         var pickup = Instantiate(cogPickup, models[tempModel].transform);
         pickup.transform.parent = GameObject.Find("---PickUps----------------------").transform;
 
-        if (randomIndex > 0.6f)
+        if (randomNumber > 0.6f)
         {
             var pickup2 = Instantiate(healthpack, models[tempModel].transform);
             pickup2.transform.parent = GameObject.Find("---PickUps----------------------").transform;
