@@ -47,7 +47,7 @@ public class FlyingEnemyBuilding : MonoBehaviour
     {
         // This must run before the RaycastDestination assignment below and before Update, which
         // both read targetTransform. With no tagged points it stays null.
-        GetClosestEnemy(targetTransforms);
+        GetClosestTarget(targetTransforms);
 
         agent = GetComponent<NavMeshAgent>();
         tempModel = Random.Range(0, models.Length);
@@ -74,13 +74,13 @@ public class FlyingEnemyBuilding : MonoBehaviour
     /// Compares squared distances, which avoids a square root and keeps the same order. On ties the
     /// first point wins. An empty list gives null.
     /// </summary>
-    Transform GetClosestEnemy(List<Transform> enemies)
+    Transform GetClosestTarget(List<Transform> points)
     {
         Transform tMin = null;
         float minDist = Mathf.Infinity;
         Vector3 currentPos = transform.position;
 
-        foreach (Transform t in enemies)
+        foreach (Transform t in points)
         {
             var dist = (t.position - currentPos).sqrMagnitude;
 
